@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Altar : MonoBehaviour
+{
+    //Set by LevelPopulator when the altar is placed
+    public Vector2 GraphPosition;
+}

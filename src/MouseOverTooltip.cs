@@ -1,0 +1,45 @@
+using UnityEngine;
+
+// Shows ToolTipText by the mouse while hovered; OriginalToolTipText is the text as of Awake.
+public class MouseOverTooltip : Interactable {
+    public string m_toolTipText;
+    private string m_originalToolTipText;
+    private bool m_isShowing;
+    private const float WIDTH = 250, HEIGHT = 150, OFFSET = 16;
+
+    public string OriginalToolTipText {
+        // Falls back to the current text if Awake ran before the inspector value was set.
+        get { return m_originalToolTipText ?? ( m_originalToolTipText = m_toolTipText ?? "" ); }
+    }
+
+    public string ToolTipText {
+        get { return m_toolTipText; }
+        set { m_toolTipText = value; }
+    }
+
+    void Awake() {
+        m_originalToolTipText = m_toolTipText;
+    }
+
+    protected override void MouseOn() {
+        base.MouseOn();
+        m_isShowing = true;
+    }
+
+    protected override void MouseOff() {
+        base.MouseOff();
+        m_isShowing = false;
+    }
+
+    protected override void Update() {
+        base.Update();
+        if( m_isShowing && GUIManager.Instance ) {
+            // GUI y counts from the top; the box is kept on screen.
+            Vector3 mouse = Input.mousePosition;
+            GUIManager.Instance.AddCallSettings( new GUIManager.GUICallSettings {
+                data = ToolTipText, type = GUIManager.EGuiType.eLabel, size = new Vector2( WIDTH, HEIGHT ),
+                position = new Vector2( Mathf.Min( mouse.x + OFFSET, Screen.width - WIDTH ),
+                                        Mathf.Min( Screen.height - mouse.y + OFFSET, Screen.height - HEIGHT ) ) } );
+        }
+    }
+}
