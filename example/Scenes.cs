@@ -183,7 +183,7 @@ public static class Scenes
         level.m_populator = MakePopulator();
     }
 
-    static GameObject Prefab( string name )
+    public static GameObject Prefab( string name )
     {
         if( s_prefabs == null ) {
             s_prefab = true;
