@@ -9,9 +9,9 @@ public class AudioManager : MonoBehaviour {
     }
 
     public void Play( string clipName ) {
-        foreach( AudioClip clip in m_clips ?? new AudioClip[0] ) {
-            if( clip != null && clip.name == clipName ) {
-                AudioSource source = GetComponent<AudioSource>() ?? gameObject.AddComponent<AudioSource>();
+        foreach( AudioClip clip in m_clips ) {
+            if( clip.name == clipName ) {
+                AudioSource source = GetComponent<AudioSource>();
                 source.clip = clip;
                 source.Play();
                 return;

@@ -15,12 +15,12 @@ public class CharacterSheet : MonoBehaviour {
 
     public void OpenCharacterSheet() {
         m_isOpen = true;
-        if( m_screen ) m_screen.SetActiveRecursively( true );
+        m_screen.SetActiveRecursively( true );
     }
 
     public void CloseCharacterSheet() {
         m_isOpen = false;
-        if( m_screen ) m_screen.SetActiveRecursively( false );
+        m_screen.SetActiveRecursively( false );
     }
 
     void Update() {

@@ -5,9 +5,7 @@ public class InGameScreenManager : MonoBehaviour {
 
     public bool IsActive {
         get {
-            UIManager ui = UIManager.Instance;
-            return ui != null && ( ( ui.Inventory != null && ui.Inventory.IsInventoryOpen() )
-                || ( ui.CharacterSheet != null && ui.CharacterSheet.IsCharacterSheetOpen() ) );
+            return UIManager.Instance.Inventory.IsInventoryOpen() || UIManager.Instance.CharacterSheet.IsCharacterSheetOpen();
         }
     }
 

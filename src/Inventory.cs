@@ -29,16 +29,15 @@ public class Inventory : MonoBehaviour {
 
     public void OpenInventory() {
         m_isOpen = true;
-        if( m_screen ) m_screen.SetActiveRecursively( true );
+        m_screen.SetActiveRecursively( true );
     }
 
     public void CloseInventory() {
         m_isOpen = false;
-        if( m_screen ) m_screen.SetActiveRecursively( false );
+        m_screen.SetActiveRecursively( false );
     }
 
     public void AddItem( Item item ) {
-        if( item == null || m_items.Contains( item ) ) return;
         m_items.Add( item );
         item.gameObject.SetActiveRecursively( false );
         if( item is Weapon && m_weaponBox.GetItem() == null ) {
@@ -48,7 +47,6 @@ public class Inventory : MonoBehaviour {
 
     public void RemoveItem( Item item ) {
         m_items.Remove( item );
-        if( m_weaponBox.GetItem() == item ) UnequipWeapon();
     }
 
     public void UnequipWeapon() {

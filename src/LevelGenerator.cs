@@ -12,7 +12,10 @@ public class LevelGenerator
     public bool[,] Generate(int width)
     {
         bool[,] graph = new bool[width, width];
-        m_weights = null;
+        m_weights = new int[width, width];
+        for(int y = 0; y < width; y++)
+            for(int x = 0; x < width; x++)
+                m_weights[y,x] = DEFAULT_WEIGHT;
         int numRooms = Random.Range(6, 10);
         int lastX = 0, lastY = 0;
         for(int i = 0; i < numRooms; i++)
@@ -47,27 +50,11 @@ public class LevelGenerator
         return g != null && x >= 0 && y >= 0 && y < g.GetLength(0) && x < g.GetLength(1);
     }
 
-    private int GetWeight(int x, int y)
-    {
-        bool[,] g = LevelGraph.Graph;
-        if(m_weights == null || m_weights.Length != g.Length)
-        {
-            m_weights = new int[g.GetLength(0), g.GetLength(1)];
-            for(int i = 0; i < g.GetLength(0); i++)
-                for(int j = 0; j < g.GetLength(1); j++)
-                    m_weights[i,j] = DEFAULT_WEIGHT;
-        }
-        return m_weights[y,x];
-    }
-
     public void SetWeight(Vector2 tile, int weight)
     {
         int x = (int)tile.x, y = (int)tile.y;
         if(InBounds(x, y))
-        {
-            GetWeight(x, y);
             m_weights[y,x] = weight;
-        }
     }
 
     private bool IsBlocked(int x, int y, Character.Faction faction)
@@ -132,7 +119,7 @@ public class LevelGenerator
                         continue;
                     if(!ignoreCharacters && !(nx == tx && ny == ty) && IsBlocked(nx, ny, faction))
                         continue;
-                    int newCost = cost[cy,cx] + GetWeight(nx, ny);
+                    int newCost = cost[cy,cx] + m_weights[ny,nx];
                     if(newCost < cost[ny,nx])
                     {
                         cost[ny,nx] = newCost;

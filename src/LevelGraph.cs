@@ -88,15 +88,7 @@ public class LevelGraph : MonoBehaviour
 
     private bool InBounds(Vector2 tile)
     {
-        if(Graph == null)
-            return false;
-        //Lets a graph set from outside be used before any floor is built
-        if(m_occupants == null || m_occupants.Length != Graph.Length)
-        {
-            m_occupants = new GameObject[Graph.GetLength(0), Graph.GetLength(1)];
-            m_tiles = new EnvironmentArt[Graph.GetLength(0), Graph.GetLength(1)];
-        }
-        return tile.x >= 0 && tile.y >= 0 && tile.x < Graph.GetLength(1) && tile.y < Graph.GetLength(0);
+        return tile.x >= 0 && tile.y >= 0 && tile.x < m_width && tile.y < m_width;
     }
 
     public bool IsTileLit(Vector2 tile)

@@ -8,8 +8,7 @@ public class MouseOverTooltip : Interactable {
     private const float WIDTH = 250, HEIGHT = 150, OFFSET = 16;
 
     public string OriginalToolTipText {
-        // Falls back to the current text if Awake ran before the inspector value was set.
-        get { return m_originalToolTipText ?? ( m_originalToolTipText = m_toolTipText ?? "" ); }
+        get { return m_originalToolTipText; }
     }
 
     public string ToolTipText {

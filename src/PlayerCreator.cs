@@ -41,10 +41,8 @@ public class PlayerCreator {
 
         // Class equipment first, so a class weapon is the one equipped.
         foreach( CreationData data in new CreationData[] { classData, raceData } ) {
-            if( data.m_equipment != null ) {
-                foreach( GameObject prefab in data.m_equipment ) {
-                    UIManager.Instance.Inventory.AddItem( ( (GameObject)Object.Instantiate( prefab ) ).GetComponent<Item>() );
-                }
+            foreach( GameObject prefab in data.m_equipment ) {
+                UIManager.Instance.Inventory.AddItem( ( (GameObject)Object.Instantiate( prefab ) ).GetComponent<Item>() );
             }
         }
         return player;

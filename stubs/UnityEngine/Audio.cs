@@ -6,7 +6,6 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public AudioClip clip;
-        public bool isPlaying { get; private set; }
-        public void Play() { Debug.Log("sound " + clip?.name); isPlaying = true; }
+        public void Play() { Debug.Log("sound " + clip?.name); }
     }
 }

@@ -44,8 +44,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public Transform transform;
     }
 
     public class Collider : Component { }
@@ -73,7 +71,7 @@ namespace UnityEngine
                 }
             }
             if (best is null) return false;
-            hit.collider = best; hit.transform = best.transform; hit.point = new Vector3(o.x, o.y, bz);
+            hit.collider = best;
             return true;
         }
     }

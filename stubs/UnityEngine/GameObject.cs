@@ -1,6 +1,5 @@
 // Stand-in for Unity's GameObject, Component, Transform and MonoBehaviour (scene graph and component lookup).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -102,7 +101,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component { }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform par;
         internal List<Transform> kids = new();
@@ -129,9 +128,6 @@ namespace UnityEngine
                 position = w;
             }
         }
-        public int childCount => kids.Count;
-        public Transform GetChild(int index) => kids[index];
         public Transform Find(string name) => kids.Find(k => k.name == name);
-        public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
     }
 }

@@ -39,13 +39,11 @@ namespace UnityEngine
         {
             Input.mousePosition = screenPosition;
             Input.down = buttonDown; Input.up = buttonUp;
-            if (buttonDown) Input.held = true;
-            if (buttonUp) Input.held = false;
         }
 
         public static void Frame()
         {
-            Time.frameCount++; Time.deltaTime = DeltaTime; Time.time += DeltaTime;
+            Time.frameCount++; Time.deltaTime = DeltaTime;
             foreach (var g in objs.ToArray())
                 if (Live(g)) foreach (var c in g.comps.ToArray())
                         if (!c.started && !c.destroyed && !c.dying) { c.started = true; Call(c, "Start"); }
@@ -71,7 +69,7 @@ namespace UnityEngine
             objs.Clear(); toDestroy.Clear(); Drawn.Clear();
             pending = null; deferred = null;
             PlayerPrefs.DeleteAll();
-            SetMouse(Vector3.zero, false, false); Input.held = false;
+            SetMouse(Vector3.zero, false, false);
             Random.seed = 0;
         }
 
