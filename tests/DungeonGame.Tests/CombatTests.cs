@@ -1,13 +1,9 @@
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class CombatTests
 {
-    static PlayerController Player
-    {
-        get { return Game.Instance.PlayerControllerObject; }
-    }
-
     [Fact]
     public void ClickingAFoeAttacksAndItsDeathGivesXP()
     {

@@ -8,6 +8,11 @@ using Xunit;
 /// </summary>
 public static class Play
 {
+    public static PlayerController Player
+    {
+        get { return Game.Instance.PlayerControllerObject; }
+    }
+
     public static void FrontEnd()
     {
         Host.Reset();
@@ -85,7 +90,7 @@ public static class Play
     /// </summary>
     public static void EnemyTurn()
     {
-        Game.Instance.PlayerControllerObject.EndTurn();
+        Player.EndTurn();
         Do( "wait" );
     }
 

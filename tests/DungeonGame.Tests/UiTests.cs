@@ -1,13 +1,9 @@
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class UiTests
 {
-    static PlayerController Player
-    {
-        get { return Game.Instance.PlayerControllerObject; }
-    }
-
     [Fact]
     public void ClassAbilityShowsItsTooltipThenCoolsDownWithAFailNoise()
     {
