@@ -57,8 +57,7 @@ public class LevelGraph : MonoBehaviour
         Vector3 pos = TileToWorldSpace(tile);
         pos.z = 1;
         go.transform.position = pos;
-        EnvironmentArt art = go.GetComponent<EnvironmentArt>();
-        m_tiles[(int)tile.y, (int)tile.x] = art != null ? art : go.AddComponent<EnvironmentArt>();
+        m_tiles[(int)tile.y, (int)tile.x] = go.GetComponent<EnvironmentArt>();
     }
 
     public void GoDownStairs()
@@ -72,13 +71,7 @@ public class LevelGraph : MonoBehaviour
                 Destroy(m_tiles[y,x].gameObject);
                 GameObject occupant = m_occupants[y,x];
                 if(occupant != null && occupant != player)
-                {
-                    Character character = occupant.GetComponent<Character>();
-                    if(character != null)
-                        character.RemoveMeFromTheGame();
-                    else
-                        Destroy(occupant);
-                }
+                    occupant.GetComponent<Character>().RemoveMeFromTheGame();
             }
         }
         TurnManager.Instance.ClearEnemies();
