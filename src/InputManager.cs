@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// MouseOver to what is under the mouse (UI first); a click on nothing steps the player.
+// MouseOver to what is under the mouse (UI first); a click that hits no UI steps the player.
 public class InputManager : MonoBehaviour {
     public static InputManager Instance;
 
