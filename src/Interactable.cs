@@ -18,6 +18,10 @@ public class Interactable : MonoBehaviour {
         }
     }
 
+    protected bool IsHovered {
+        get { return m_isHovered; }
+    }
+
     protected virtual void MouseOn() { }
 
     protected virtual void MouseOff() { }

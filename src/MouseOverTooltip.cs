@@ -4,7 +4,6 @@ using UnityEngine;
 public class MouseOverTooltip : Interactable {
     public string m_toolTipText;
     private string m_originalToolTipText;
-    private bool m_isShowing;
     private const float WIDTH = 250, HEIGHT = 150, OFFSET = 16;
 
     public string OriginalToolTipText {
@@ -20,19 +19,9 @@ public class MouseOverTooltip : Interactable {
         m_originalToolTipText = m_toolTipText;
     }
 
-    protected override void MouseOn() {
-        base.MouseOn();
-        m_isShowing = true;
-    }
-
-    protected override void MouseOff() {
-        base.MouseOff();
-        m_isShowing = false;
-    }
-
     protected override void Update() {
         base.Update();
-        if( m_isShowing && GUIManager.Instance ) {
+        if( IsHovered && GUIManager.Instance ) {
             // GUI y counts from the top; the box is kept on screen.
             Vector3 mouse = Input.mousePosition;
             GUIManager.Instance.AddCallSettings( new GUIManager.GUICallSettings {
