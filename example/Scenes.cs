@@ -203,7 +203,6 @@ public static class Scenes
     static T Character<T>( string name, int hp, int strength ) where T : Character
     {
         GameObject go = Add( Make( name, Vector3.zero ) );
-        go.AddComponent<BoxCollider>().size = new Vector3( 64, 64, 1 );
         T character = go.AddComponent<T>();
         character.m_maxHP = hp;
         character.m_strength = strength;
@@ -217,7 +216,10 @@ public static class Scenes
         enemy.m_xpWorth = xp;
         enemy.m_eliteAbilityDescription = eliteAbility;
         enemy.m_healthBar = Make( "HealthBar", Vector3.zero, enemy.gameObject ).AddComponent<PercentBar>();
-        enemy.gameObject.AddComponent<MouseOverTooltip>().m_toolTipText =
+        // The tooltip and its collider sit on the sprite, which Hide turns off out of the light.
+        GameObject sprite = enemy.m_classSprite.gameObject;
+        sprite.AddComponent<BoxCollider>().size = new Vector3( 64, 64, 1 );
+        sprite.AddComponent<MouseOverTooltip>().m_toolTipText =
             name + " &elite\nHP &hp  Damage &damage\nHits you &toHit, crits &toCrit\nYou hit it &toBeHit, crit &toBeCrit\n&eAbility";
         return enemy;
     }

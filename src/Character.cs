@@ -42,6 +42,12 @@ public class Character : TurnBasedMover
         get { return m_graphPosition; }
     }
 
+    // Messages show the name without the suffix a clone is given.
+    private string ShownName
+    {
+        get { return name.Replace( "(Clone)", "" ); }
+    }
+
     public bool IsHidden
     {
         get { return m_isHidden; }
@@ -99,7 +105,7 @@ public class Character : TurnBasedMover
     private void ResolveAttack( Character opponent )
     {
         if( Random.Range( 0, 100 ) >= GetHitChance( opponent ) ) {
-            Messenger.CreateMessage( name + " misses", new Color( 1, 1, 1, 1 ) );
+            Messenger.CreateMessage( ShownName + " misses", new Color( 1, 1, 1, 1 ) );
             return;
         }
 
@@ -155,7 +161,7 @@ public class Character : TurnBasedMover
         }
 
         m_curHP -= damage;
-        Messenger.CreateMessage( ( damageDescription + " " + name + " -" + damage ).Trim(), damageColor );
+        Messenger.CreateMessage( ( damageDescription + " " + ShownName + " -" + damage ).Trim(), damageColor );
         if( m_curHP <= 0 ) {
             Die( damageDealer );
         }
@@ -164,7 +170,7 @@ public class Character : TurnBasedMover
     public void Heal( int amount, Character healer )
     {
         m_curHP = Mathf.Min( m_curHP + amount, m_maxHP );
-        Messenger.CreateMessage( name + " +" + amount, new Color( 0, 1, 0, 1 ) );
+        Messenger.CreateMessage( ShownName + " +" + amount, new Color( 0, 1, 0, 1 ) );
     }
 
     protected virtual void Die( Character killer )

@@ -26,9 +26,8 @@ public class CharacterSheet : MonoBehaviour {
     void Update() {
         PlayerController player = Game.Instance ? Game.Instance.PlayerControllerObject : null;
         if( m_isOpen && player && GUIManager.Instance ) {
-            // eWarrior shows as Warrior.
             GUIManager.Instance.AddCallSettings( new GUIManager.GUICallSettings {
-                data = player.m_myClass.ToString().Substring( 1 ) + " " + player.m_myRace.ToString().Substring( 1 )
+                data = player.m_myClass + " " + player.m_myRace
                     + "\nHP " + player.HP + " / " + player.m_maxHP + "\nStr " + player.m_strength
                     + "\nInt " + player.m_intelligence + "\nXP " + player.XP,
                 position = new Vector2( Screen.width / 2 - 150, Screen.height / 2 - 150 ),

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// MouseOver to what is under the mouse (UI first); a click that hits no UI steps the player.
+// MouseOver to what is under the mouse (UI first); a click that hits no UI, with no screen open, steps the player.
 public class InputManager : MonoBehaviour {
     public static InputManager Instance;
 
@@ -25,7 +25,9 @@ public class InputManager : MonoBehaviour {
             return;
         }
         PlayerController player = Game.Instance != null ? Game.Instance.PlayerControllerObject : null;
-        if( !hitUI && player != null && LevelGraph.Instance != null ) {
+        // An open inventory or character sheet takes the click; its own buttons are UI hits.
+        bool screenOpen = InGameScreenManager.Instance != null && InGameScreenManager.Instance.IsActive;
+        if( !hitUI && !screenOpen && player != null && LevelGraph.Instance != null ) {
             player.MoveToward( LevelGraph.Instance.WorldToTile( Camera.main.ScreenToWorldPoint( Input.mousePosition ) ) );
         }
     }

@@ -15,7 +15,8 @@ public class Messenger : MonoBehaviour
 
     public static Messenger Instance;
     public float m_messageTime = 1.5f;
-    public Vector2 m_position = new Vector2( 490, 60 );
+    // Below the death countdown, which GhostTextMessager draws at y 60 to 90.
+    public Vector2 m_position = new Vector2( 490, 100 );
     public int m_lineHeight = 20;
     private List<Message> m_messages = new List<Message>();
 

@@ -3,8 +3,8 @@ using UnityEngine;
 // Inspector data on Game: class and race stats are added together when the player is made.
 [System.Serializable]
 public class PlayerCreator {
-    public enum EClass { eWarrior, eWizard, eThief }
-    public enum ERace { eHuman, eElf, eDwarf }
+    public enum EClass { Warrior, Wizard, Thief }
+    public enum ERace { Human, Elf, Dwarf }
 
     [System.Serializable]
     public class CreationData {

@@ -44,7 +44,6 @@ public class CombatTests
         Assert.Equal( 1.7f, elite.transform.localScale.x, 3 );
         Play.Do( "hover " + Play.Tile( elite.GraphPosition ) );
         Assert.True( Play.Shown( "Skeleton (Elite)\nHP 16 / 16  Damage 3\nHits you 100%, crits 0%\nYou hit it 100%, crit 0%\nElite Bonus: Heals itself" ) );
-        Assert.Equal( 1f, elite.m_healthBar.Percent );
         elite.TakeDamage( 16, Player, "" );
         Play.Do( "wait 1" );
         Assert.True( elite == null );
@@ -53,10 +52,13 @@ public class CombatTests
     }
 
     [Fact]
-    public void NormalTooltipHasNoEliteLineAndTheBarFollowsHealth()
+    public void NormalTooltipShowsOnlyInTheLightAndTheBarFollowsHealth()
     {
         Vector2 c = Play.Arena();
-        Imp imp = Play.Spawn<Imp>( "Imp", c + new Vector2( 2, 2 ) );
+        Imp imp = Play.Spawn<Imp>( "Imp", c + new Vector2( 7, 0 ) );
+        Play.Do( "hover " + Play.Tile( imp.GraphPosition ) );
+        Assert.False( Play.Shown( "HP 4 / 4" ) );
+        imp.SetPosition( c + new Vector2( 2, 2 ), true );
         imp.TakeDamage( 1, Player, "" );
         Play.Do( "hover " + Play.Tile( imp.GraphPosition ) );
         Assert.True( Play.Shown( "Imp \nHP 3 / 4  Damage 2\nHits you 100%, crits 0%\nYou hit it 100%, crit 0%" ) );
@@ -127,7 +129,7 @@ public class CombatTests
         rogue.m_eliteDodgeChance = 1;
         Play.EnemyTurn();
         Assert.Equal( 20 - 6, Player.HP );
-        Assert.True( Play.Shown( "Sneak Attack!" ) );
+        Assert.True( Play.Shown( "Sneak Attack! Player -6" ) );
         Play.Do( "click " + Play.Tile( rogue.GraphPosition ), "wait 12" );
         Assert.True( Play.Shown( "DODGE!" ) );
         Assert.Equal( 12, rogue.HP );

@@ -8,10 +8,10 @@ public class FrontEndTests
     {
         Play.FrontEnd();
         Play.Do( "hover Wizard" );
-        Assert.True( Play.Shown( "eWizard\nFear: every enemy flees" ) );
+        Assert.True( Play.Shown( "Wizard\nFear: every enemy flees" ) );
         Assert.True( Play.Shown( "HP 6\nStr 1\nInt 5\nStarting Equipment: Staff, Wand" ) );
         Play.Do( "click Wizard" );
-        Assert.Equal( PlayerCreator.EClass.eWizard, Game.Instance.m_class );
+        Assert.Equal( PlayerCreator.EClass.Wizard, Game.Instance.m_class );
         Assert.NotNull( GameObject.Find( "Elf" ) );
         Assert.Null( GameObject.Find( "Wizard" ) );
     }
@@ -21,10 +21,10 @@ public class FrontEndTests
     {
         Play.FrontEnd();
         Play.Do( "click Thief", "hover Elf" );
-        Assert.True( Play.Shown( "eElf\nVanish" ) );
+        Assert.True( Play.Shown( "Elf\nVanish" ) );
         Assert.True( Play.Shown( "Starting Equipment: " ) );
         Play.Do( "click Elf" );
-        Assert.Equal( PlayerCreator.ERace.eElf, Game.Instance.m_race );
+        Assert.Equal( PlayerCreator.ERace.Elf, Game.Instance.m_race );
         Assert.NotNull( GameObject.Find( "Hard" ) );
     }
 
@@ -43,7 +43,7 @@ public class FrontEndTests
         Assert.NotNull( GameObject.Find( "Thief" ) );
         Host.SetMouse( point, false, true );
         Host.Frame();
-        Assert.Equal( PlayerCreator.EClass.eThief, Game.Instance.m_class );
+        Assert.Equal( PlayerCreator.EClass.Thief, Game.Instance.m_class );
         Assert.Equal( "ClickUp", AudioManager.Instance.GetComponent<AudioSource>().clip.name );
     }
 

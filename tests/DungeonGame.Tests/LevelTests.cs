@@ -7,14 +7,15 @@ public class LevelTests
     [Fact]
     public void FloorIsPopulatedAndThePlayerStartsOnTheReservedSpot()
     {
-        PlayerController player = Play.NewGame();
+        // On Hard an elite may appear on the first floor; this seed rolls one.
+        PlayerController player = Play.NewGame( difficulty: "Hard" );
         LevelGraph level = LevelGraph.Instance;
         Assert.Equal( "Stairs(Clone)", level.GetTile( level.m_stairsDownPosition ).name );
         Assert.True( LevelGraph.Graph[(int)player.GraphPosition.y, (int)player.GraphPosition.x] );
         Assert.NotEqual( level.m_stairsDownPosition, player.GraphPosition );
         Object[] enemies = Object.FindObjectsOfType( typeof( EnemyController ) );
         Assert.NotEmpty( enemies );
-        Assert.True( System.Array.FindAll( enemies, e => ( (EnemyController)e ).IsElite ).Length <= 1 );
+        Assert.Single( enemies, e => ( (EnemyController)e ).IsElite );
         foreach( EnemyController enemy in enemies ) {
             Assert.Equal( enemy.gameObject, level.GetOccupant( enemy.GraphPosition ) );
         }

@@ -52,7 +52,7 @@ public class UiTests
     }
 
     [Fact]
-    public void InventoryIconFollowsTheInventoryAndItsCloseClickDoesNotMoveThePlayer()
+    public void InventoryIconFollowsTheInventoryAndNoClickMovesThePlayerWhileItIsOpen()
     {
         Vector2 c = Play.Arena();
         AnimatingSprite icon = GameObject.Find( "InventoryButton" ).GetComponent<AnimatingSprite>();
@@ -60,6 +60,8 @@ public class UiTests
         Play.Do( "click InventoryButton" );
         Assert.Equal( "Open", icon.CurrentAnimation );
         Assert.True( Play.Shown( "Inventory\nSword (equipped)\nShield\nPotion" ) );
+        Play.Do( "click " + Play.Tile( c + new Vector2( 1, 0 ) ), "wait" );
+        Assert.Equal( c, Player.GraphPosition );
         Play.Do( "click CloseInventory" );
         Assert.Equal( "Closed", icon.CurrentAnimation );
         Assert.False( InputManager.Instance.IgnoreMousePress );
