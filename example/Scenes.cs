@@ -102,19 +102,18 @@ public static class Scenes
         FrontEndScreenManager screens = Make( "Screens", Vector3.zero ).AddComponent<FrontEndScreenManager>();
         GameObject description = Make( "Description", At( 900, 600, false ) );
         screens.m_classScreen = Make( "ClassScreen", Vector3.zero );
-        string[] classes = { "Warrior", "Wizard", "Thief" };
-        for( int i = 0; i < classes.Length; ++i ) {
-            ClassSelectButton button = Button<ClassSelectButton>( classes[i], 200, 500 - i * 60, screens.m_classScreen, false );
-            button.m_whichClass = (PlayerCreator.EClass)i;
+        // The enum values name the buttons.
+        foreach( PlayerCreator.EClass whichClass in System.Enum.GetValues( typeof( PlayerCreator.EClass ) ) ) {
+            ClassSelectButton button = Button<ClassSelectButton>( whichClass.ToString(), 200, 500 - (int)whichClass * 60, screens.m_classScreen, false );
+            button.m_whichClass = whichClass;
             button.m_descriptionPosition = description;
             button.m_descriptionSize = new Vector2( 300, 200 );
             button.m_screenManager = screens;
         }
         screens.m_raceScreen = Make( "RaceScreen", Vector3.zero );
-        string[] races = { "Human", "Elf", "Dwarf" };
-        for( int i = 0; i < races.Length; ++i ) {
-            RaceSelectButton button = Button<RaceSelectButton>( races[i], 200, 500 - i * 60, screens.m_raceScreen, false );
-            button.m_whichRace = (PlayerCreator.ERace)i;
+        foreach( PlayerCreator.ERace whichRace in System.Enum.GetValues( typeof( PlayerCreator.ERace ) ) ) {
+            RaceSelectButton button = Button<RaceSelectButton>( whichRace.ToString(), 200, 500 - (int)whichRace * 60, screens.m_raceScreen, false );
+            button.m_whichRace = whichRace;
             button.m_descriptionPosition = description;
             button.m_descriptionSize = new Vector2( 300, 200 );
             button.m_screenManager = screens;
