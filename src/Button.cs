@@ -91,10 +91,12 @@ public class Button : Interactable {
         if( Input.GetMouseButtonUp( 0 ) ) {
             AudioManager.Instance.Play( "ClickUp" );
             Activate();
-            StartColorLerp( m_mouseOverColor );
-            Vector3 overSize = m_defaultScale * m_mouseOverSize;
-            overSize.z = 1.0f;
-            transform.localScale = overSize;
+            if( m_mySprite ) {
+                StartColorLerp( m_mouseOverColor );
+                Vector3 overSize = m_defaultScale * m_mouseOverSize;
+                overSize.z = 1.0f;
+                transform.localScale = overSize;
+            }
         }
     }
 

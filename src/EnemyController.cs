@@ -13,6 +13,7 @@ public class EnemyController : Character
 	private const int HEALTH_BAR_HEIGHT			= 10;
 	private const float HEALTH_BAR_X_OFFSET		= 0;
 	private const float HEALTH_BAR_Y_OFFSET		= 40.0f;
+	private const int MAX_WANDER_ATTEMPTS		= 10;
 
 	public PercentBar m_healthBar;
 	public float m_aggroRadius = 8;
@@ -286,7 +287,7 @@ public class EnemyController : Character
 		}
 	}
 
-	protected void WanderMovement()
+	protected void WanderMovement(int attempt = 0)
 	{
 		// (0,0) is treated as "no target yet", so a target at tile (0,0) is re-picked.
 		if(m_wanderingToPoint == new Vector2(0, 0))
@@ -313,9 +314,16 @@ public class EnemyController : Character
 		{
 			//Otherwise, the path to this point was no good. pick a new one.
 			m_wanderingToPoint = LevelGraph.Instance.GetRandomOpenSpace();
-			// Retries in the same turn with a fresh random target until a path of at least two
-			// entries turns up.
-			WanderMovement();
+			// Retries in the same turn with a fresh random target, up to MAX_WANDER_ATTEMPTS times;
+			// an enemy with no way out waits for its next turn.
+			if(attempt < MAX_WANDER_ATTEMPTS)
+			{
+				WanderMovement(attempt + 1);
+			}
+			else
+			{
+				EndTurn();
+			}
 		}
 	}
 

@@ -33,8 +33,8 @@ public class Ogre : EnemyController
 	protected override void OnSuccessfulHit ()
 	{
 		// Elite only: an m_weaponDestroyChance (25% by default) to unequip and destroy the
-		// player's equipped weapon.
-		if(IsElite && Random.value < m_weaponDestroyChance)
+		// player's equipped weapon, when one is equipped.
+		if(IsElite && Random.value < m_weaponDestroyChance && UIManager.Instance.Inventory.m_weaponBox.GetItem() != null)
 		{
 			//get rid of it in the inevntory
 			Weapon equippedWeapon = UIManager.Instance.Inventory.m_weaponBox.GetItem() as Weapon;

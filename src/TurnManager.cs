@@ -148,13 +148,13 @@ public class TurnManager : MonoBehaviour {
         m_currentTurn = TurnOwner.ePlayer;
         m_numTurns++;
 
-        // The timer drops once per turn. The warning shows on the turn it reaches
-        // m_remainingTurnsBeforeWarning. With countdown 15, the messages read 15 down to 1. At 0
-        // no message shows, and on the next turn the ghost spawns and the timer goes to -1, so it
-        // spawns only once until StartNewFloor.
+        // The timer drops once per turn. The warning shows on the turn that starts with the timer at
+        // m_remainingTurnsBeforeWarning, so at 50 of 50 it ends the floor's first turn. With
+        // countdown 15, the messages read 15 down to 1. At 0 no message shows, and on the next turn
+        // the ghost spawns and the timer goes to -1, so it spawns only once until StartNewFloor.
         if( m_turnsTillDeathAppearsTimer > 0 ) {
             m_turnsTillDeathAppearsTimer--;
-            if( m_turnsTillDeathAppearsTimer == m_remainingTurnsBeforeWarning ) {
+            if( m_turnsTillDeathAppearsTimer + 1 == m_remainingTurnsBeforeWarning ) {
                 // A GhostTextMessager must exist under the main camera.
                 GhostTextMessager ghostTextMessenger = Camera.main.GetComponentInChildren<GhostTextMessager>();
                 ghostTextMessenger.DisplayMessage( "A chill runs down your spine..." );

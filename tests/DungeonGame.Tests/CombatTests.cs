@@ -117,8 +117,13 @@ public class CombatTests
         Play.Do( "wait" );
         Assert.Null( UIManager.Instance.Inventory.m_weaponBox.GetItem() );
         Assert.DoesNotContain( UIManager.Instance.Inventory.Items, item => item.name == "Sword(Clone)" );
+        System.IO.TextWriter console = System.Console.Out;
+        System.IO.StringWriter log = new System.IO.StringWriter();
+        System.Console.SetOut( log );
         Play.Do( "click " + Play.Tile( side.GraphPosition ), "wait" );
+        System.Console.SetOut( console );
         Assert.Equal( 14 - 6, side.HP );
+        Assert.DoesNotContain( "Exception", log.ToString() );
     }
 
     [Fact]

@@ -18,6 +18,22 @@ public class TurnTests
     }
 
     [Fact]
+    public void AnEnemyWalledInWaitsForItsNextTurn()
+    {
+        Vector2 c = Play.Arena();
+        Imp imp = Play.Spawn<Imp>( "Imp", c + new Vector2( 2, 2 ) );
+        for( int y = 1; y <= 3; ++y ) {
+            for( int x = 1; x <= 3; ++x ) {
+                LevelGraph.Graph[(int)c.y + y, (int)c.x + x] = x == 2 && y == 2;
+            }
+        }
+        int turn = TurnManager.Instance.NumTurns;
+        Play.EnemyTurn();
+        Assert.Equal( turn + 1, TurnManager.Instance.NumTurns );
+        Assert.Equal( c + new Vector2( 2, 2 ), imp.GraphPosition );
+    }
+
+    [Fact]
     public void AFireballHoldsTheEnemiesGroupUntilItLands()
     {
         Vector2 c = Play.Arena();
@@ -44,7 +60,7 @@ public class TurnTests
         Play.Arena();
         TurnManager turns = TurnManager.Instance;
         turns.m_turnsTillDeathAppears = 3;
-        turns.m_remainingTurnsBeforeWarning = 2;
+        turns.m_remainingTurnsBeforeWarning = 3;
         turns.m_remainingTurnsTillCountdown = 1;
         turns.StartNewFloor();
         Play.EnemyTurn();
