@@ -43,14 +43,14 @@ public class FlamingSkull : EnemyController
 
 					if(occupant != null)
 					{
-						EnemyController exMan = occupant.GetComponent<EnemyController>();
+						EnemyController enemy = occupant.GetComponent<EnemyController>();
 
-						if( exMan != null && exMan.HP < exMan.m_maxHP)
+						if( enemy != null && enemy.HP < enemy.m_maxHP)
 						{
 							GameObject boltGO = Instantiate(m_healBoltPrefab) as GameObject;
 							DamageProjectile bolt = boltGO.GetComponent<DamageProjectile>();
 							bolt.gameObject.transform.position = transform.position;
-							bolt.m_target = exMan.gameObject;
+							bolt.m_target = enemy.gameObject;
 							bolt.m_heals = true;
 							bolt.m_owner = this;
 							bolt.m_damageDealt = m_healthHealed;
@@ -58,11 +58,11 @@ public class FlamingSkull : EnemyController
 							if(IsElite)
 							{
 								// Elite bolts carry the target's full max HP.
-								bolt.m_damageDealt = exMan.m_maxHP;
+								bolt.m_damageDealt = enemy.m_maxHP;
 							}
 
 
-							TurnToFace(exMan.GraphPosition);
+							TurnToFace(enemy.GraphPosition);
 
 							EndTurn();
 							return;
@@ -72,12 +72,12 @@ public class FlamingSkull : EnemyController
 			}
 		}
 
-		GameObject fireball = Instantiate(m_fireballPrefab) as GameObject;
-		DamageProjectile _fireball = fireball.GetComponent<DamageProjectile>();
-		_fireball.gameObject.transform.position = transform.position;
-		_fireball.m_target = Game.Instance.PlayerGameObject;
-		_fireball.m_owner = this;
-		_fireball.m_damageDealt = m_damageDealt;
+		GameObject fireballGO = Instantiate(m_fireballPrefab) as GameObject;
+		DamageProjectile fireball = fireballGO.GetComponent<DamageProjectile>();
+		fireball.gameObject.transform.position = transform.position;
+		fireball.m_target = Game.Instance.PlayerGameObject;
+		fireball.m_owner = this;
+		fireball.m_damageDealt = m_damageDealt;
 		TurnToFace(Game.Instance.PlayerControllerObject.GraphPosition);
 
 		// After a fireball there is an m_fleeChance (25% by default) of applying the flee effect.

@@ -154,15 +154,15 @@ public class LevelPopulator
 		CreateItemDictionary(ref m_eliteItemTypeToArrayOfPrefabs, m_eliteItemStats);
 
 		int enumCount = System.Enum.GetValues(typeof(Game.Difficulty)).Length;
-		DifficultyForEnemyStats[] machineGeneratedDifficultyStats = new DifficultyForEnemyStats[enumCount];
+		DifficultyForEnemyStats[] statsByDifficulty = new DifficultyForEnemyStats[enumCount];
 		foreach(DifficultyForEnemyStats stats in m_floorDifficultyStats)
 		{
 			// Reorders the entries so they can be indexed by (int)difficulty whatever their
 			// inspector order. A missing difficulty leaves a null slot, and with duplicates the
 			// last one wins.
-			machineGeneratedDifficultyStats[(int)stats.m_difficulty] = stats;
+			statsByDifficulty[(int)stats.m_difficulty] = stats;
 		}
-		m_floorDifficultyStats = machineGeneratedDifficultyStats;
+		m_floorDifficultyStats = statsByDifficulty;
 	}
 
 	void CreateItemDictionary(ref Dictionary<EItemType, List<GameObject>> dictionary, ItemStats[] itemStats)
@@ -356,11 +356,11 @@ public class LevelPopulator
 				itemToCreate = (GameObject)GameObject.Instantiate( itemToCreate );
 				
 				// Item spots skip the surrounded-by-open check that stairs and altars need.
-				Vector2 itemPosition2 = GetRandomRemainingOpenSpace();
+				Vector2 newItemPosition = GetRandomRemainingOpenSpace();
 				Item script = itemToCreate.GetComponent<Item>();
-				script.SetPosition(itemPosition2);
+				script.SetPosition(newItemPosition);
 				
-				m_remainingOpenSpaces.Remove(itemPosition2);
+				m_remainingOpenSpaces.Remove(newItemPosition);
 			}
 		}
 
@@ -369,20 +369,20 @@ public class LevelPopulator
 
 		EliteSystemDetails myDetails = m_eliteSystemDetails[(int)Game.Instance.m_difficulty];
 
-		bool hasFloor = false;
+		bool spawnElite = false;
 		// The elite flag applies to the first enemy created and is then cleared, so a floor gets
 		// at most one elite.
 		if(myDetails.m_firstValidEliteFloor <= whichFloor && Random.value < myDetails.m_eliteSpawnChancePerFloor)
 		{
-			hasFloor = true;
+			spawnElite = true;
 		}
 
 		foreach(GameObject enemyToCreate in enemiesForFloor)
 		{	
-			if(hasFloor)
+			if(spawnElite)
 			{
 				AddEnemyToFloor(enemyToCreate, true);
-				hasFloor = false;
+				spawnElite = false;
 			}
 			else
 			{
@@ -395,8 +395,8 @@ public class LevelPopulator
 
 	public void AddEnemyToFloor(GameObject enemyToCreate, bool makeElite)
 	{
-		GameObject tempEnemy = (GameObject)GameObject.Instantiate(enemyToCreate);
-		EnemyController script = tempEnemy.GetComponentInChildren<EnemyController>();
+		GameObject newEnemy = (GameObject)GameObject.Instantiate(enemyToCreate);
+		EnemyController script = newEnemy.GetComponentInChildren<EnemyController>();
 		// The value is a 0-1 fraction, so 0.1 makes about one enemy in ten a guard.
 		if(Random.value <= m_percentEnemyGuards)
 		{
@@ -407,11 +407,11 @@ public class LevelPopulator
 			script.m_isGuard = false;
 		}
 
-		Vector2 testPos = GetRandomRemainingOpenSpace();
+		Vector2 startupPosition = GetRandomRemainingOpenSpace();
 		//enemy startup position will look 2 spaces around its startup location
-		script.SetStartupPosition(testPos);
+		script.SetStartupPosition(startupPosition);
 		//enemies should only be able to move into their one space
-		m_remainingOpenSpaces.Remove(testPos);
+		m_remainingOpenSpaces.Remove(startupPosition);
 
 		if(makeElite)
 		{

@@ -50,28 +50,28 @@ public class RaceSelectButton : Button
 
     private string GetStats()
     {
-        string classStats = string.Empty;
+        string raceStats = string.Empty;
         // The enum name is used as the heading.
-        classStats += System.Enum.GetName(typeof(PlayerCreator.ERace), m_whichRace) + '\n';
+        raceStats += System.Enum.GetName(typeof(PlayerCreator.ERace), m_whichRace) + '\n';
 
         var raceData = Game.Instance.PlayerCreator.GetRaceData(m_whichRace);
-        classStats += raceData.m_abilityDescription + '\n';
-        classStats += "HP " + raceData.m_hp + '\n';
-        classStats += "Str " + raceData.m_strength + '\n';
-        classStats += "Int " + raceData.m_intelligence + '\n';
-        classStats += "Starting Equipment: ";
+        raceStats += raceData.m_abilityDescription + '\n';
+        raceStats += "HP " + raceData.m_hp + '\n';
+        raceStats += "Str " + raceData.m_strength + '\n';
+        raceStats += "Int " + raceData.m_intelligence + '\n';
+        raceStats += "Starting Equipment: ";
 
         // Names are comma-separated with none after the last. With no equipment, nothing follows
         // the colon.
         for (int i = 0; i < raceData.m_equipment.Length; ++i)
         {
-            classStats += raceData.m_equipment[i].name;
+            raceStats += raceData.m_equipment[i].name;
             if (i != raceData.m_equipment.Length - 1)
             {
-                classStats += ", ";
+                raceStats += ", ";
             }
         }
-        return classStats;
+        return raceStats;
     }
 
     public override void Activate()
