@@ -406,7 +406,7 @@ public class EnemyController : Character
 	{
 		// m_maxHP must be nonzero; 14 of 20 HP fills 0.7 of the bar.
 		m_healthBar.SetPercent((float)HP / (float)m_maxHP);
-		m_healthBar.transform.localPosition = new Vector3(0, HEALTH_BAR_Y_OFFSET, 
+		m_healthBar.transform.localPosition = new Vector3(HEALTH_BAR_X_OFFSET, HEALTH_BAR_Y_OFFSET, 
 		                                                  m_healthBar.transform.localPosition.z);
 	}
 

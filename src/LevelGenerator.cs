@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public class LevelGenerator
 {
-    private const int DEFAULT_WEIGHT = 5;
+    public const int DEFAULT_WEIGHT = 5;
     private int[,] m_weights;
 
     public bool[,] Generate(int width)

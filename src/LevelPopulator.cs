@@ -530,9 +530,9 @@ public class LevelPopulator
 
 	public EItemType GetRandomItemType()
 	{
-		// The int Range excludes 3, so only Potion, Wand or Scroll come back, never
+		// The int Range excludes its max, so only Potion, Wand or Scroll come back, never
 		// WeaponOrShield.
-		return (EItemType)Random.Range(0,3);
+		return (EItemType)Random.Range(0,(int)EItemType.WeaponOrShield);
 	}
 
 	public void AddToKillOnLevelAdvance(GameObject go)

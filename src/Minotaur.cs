@@ -35,9 +35,9 @@ public class Minotaur : EnemyController
 	protected override void PerformSpecialMove ()
 	{
 		m_isCharging = true;
-		// Starting at 0.5, GetHomePosition keeps the old tile as home until m_attackTimer drops
-		// below 0.25.
-		m_attackTimer = 0.5f;
+		// Starting at ATTACK_TIME, GetHomePosition keeps the old tile as home until m_attackTimer drops
+		// below HIT_TIME.
+		m_attackTimer = ATTACK_TIME;
 
 		m_attackLocation = LevelGraph.Instance.TileToWorldSpace(Game.Instance.PlayerControllerObject.GraphPosition);
 		m_opponentToAttack = Game.Instance.PlayerControllerObject;
@@ -68,7 +68,7 @@ public class Minotaur : EnemyController
 	{
 		if(m_isCharging)
 		{
-			if(m_attackTimer < 0.25f)
+			if(m_attackTimer < HIT_TIME)
 			{
 				// Clearing the flag here also ends the charge damage multiplier.
 				m_isCharging = false;

@@ -28,7 +28,7 @@ public class Murderer : EnemyController
 	protected override void PerformSpecialMove ()
 	{
 		m_isCharging = true;
-		m_attackTimer = 0.5f;
+		m_attackTimer = ATTACK_TIME;
 		
 		m_attackLocation = LevelGraph.Instance.TileToWorldSpace(Game.Instance.PlayerControllerObject.GraphPosition);
 		m_opponentToAttack = Game.Instance.PlayerControllerObject;
@@ -72,7 +72,7 @@ public class Murderer : EnemyController
 	{
 		if(m_isCharging)
 		{
-			if(m_attackTimer < 0.25f)
+			if(m_attackTimer < HIT_TIME)
 			{
 				m_isCharging = false;
 				return LevelGraph.Instance.TileToWorldSpace( m_newHome );

@@ -6,9 +6,9 @@ public class Rogue : EnemyController
 	public float m_eliteDodgeChance = 0.1f;
 
 	/// <summary>
-	/// Paired with the restore value 5 in ClearPathPreparation. Prepare and Clear bracket every
-	/// CreatePath call in the base movement, so the lowered weights apply only to this enemy's
-	/// path.
+	/// Paired with the restore value LevelGenerator.DEFAULT_WEIGHT in ClearPathPreparation.
+	/// Prepare and Clear bracket every CreatePath call in the base movement, so the lowered
+	/// weights apply only to this enemy's path.
 	/// </summary>
 	private const int m_diagonalWeight = 1;
 
@@ -75,10 +75,10 @@ public class Rogue : EnemyController
 		LevelGenerator constructor = LevelGraph.Instance.PathConstructor;
 		
 		//Five is the default weight for diagonals
-		constructor.SetWeight(playerPosition + new Vector2(1, 1), 5);
-		constructor.SetWeight(playerPosition + new Vector2(-1, 1), 5);
-		constructor.SetWeight(playerPosition + new Vector2(-1, -1), 5);
-		constructor.SetWeight(playerPosition + new Vector2(1, -1), 5);
+		constructor.SetWeight(playerPosition + new Vector2(1, 1), LevelGenerator.DEFAULT_WEIGHT);
+		constructor.SetWeight(playerPosition + new Vector2(-1, 1), LevelGenerator.DEFAULT_WEIGHT);
+		constructor.SetWeight(playerPosition + new Vector2(-1, -1), LevelGenerator.DEFAULT_WEIGHT);
+		constructor.SetWeight(playerPosition + new Vector2(1, -1), LevelGenerator.DEFAULT_WEIGHT);
 	}
 
 	protected override void EngageMovement()
