@@ -77,11 +77,8 @@ public class EnemyController : Character
 
 			m_xpWorth = (int)(m_xpWorth * ELITE_XP_MODIFIER);
 
-			Vector3 targetScale;
-			targetScale = transform.localScale;
 			// Only x and y grow by 1.7; z keeps its value.
-			targetScale = new Vector3(targetScale.x * ELITE_SIZE_MODIFIER, transform.localScale.y * ELITE_SIZE_MODIFIER, transform.localScale.z);
-			transform.localScale = targetScale;
+			transform.localScale = new Vector3(transform.localScale.x * ELITE_SIZE_MODIFIER, transform.localScale.y * ELITE_SIZE_MODIFIER, transform.localScale.z);
 		}
 
 	}
@@ -405,7 +402,7 @@ public class EnemyController : Character
 	private void UpdateHealthBar()
 	{
 		// m_maxHP must be nonzero; 14 of 20 HP fills 0.7 of the bar.
-		m_healthBar.SetPercent((float)HP / (float)m_maxHP);
+		m_healthBar.SetPercent((float)HP / m_maxHP);
 		m_healthBar.transform.localPosition = new Vector3(HEALTH_BAR_X_OFFSET, HEALTH_BAR_Y_OFFSET, 
 		                                                  m_healthBar.transform.localPosition.z);
 	}
@@ -450,9 +447,8 @@ public class EnemyController : Character
 	{
 		GameObject itemPrefab = LevelGraph.Instance.m_populator.GetRandomEliteItemPrefab();
 		
-		EnvironmentArt droppingTile;
 		Vector2 origin = GraphPosition;
-		droppingTile = LevelGraph.Instance.GetTile(origin);
+		EnvironmentArt droppingTile = LevelGraph.Instance.GetTile(origin);
 		
 		// The own tile is tried first, then the 3x3 block column by column, using the first empty
 		// tile. If every tile holds an item, nothing is dropped.
